@@ -515,7 +515,7 @@ namespace DentalFinderFree
                 var matchingExtID = IF.DentalScoreGetExtID(patientMatchID, optionId, i);
                 var matchingSex = (Gender)int.Parse(IF.DentalScoreGetSex(patientMatchID, optionId, i));
                 // An unknown sex on either side counts as agreeing.
-                var isSexMatching = patientSex == Gender.UNKNOWN || matchingSex == Gender.UNKNOWN || patientSex == matchingSex;
+                var isSexMatching = patientSex == Gender.Unknown || matchingSex == Gender.Unknown || patientSex == matchingSex;
 
                 var noContradictionCount = IF.DentalScoreGetSearchCount(patientMatchID, optionId, i);
                 var exactCount = IF.DentalScoreGetExactCount(patientMatchID, optionId, i);
