@@ -181,8 +181,8 @@ namespace DentalFinderFree
 
         /// <summary>
         /// データベースからのリスト作成  入力したものとなるデータも作成
-        /// 引数は　true　死体
-        /// 　　　　false 生資料
+        /// 引数は　true　生資料
+        /// 　　　　false 死体
         /// </summary>
         [DllImport("DentalChart64.dll", EntryPoint = "MakeDentalChartList")]
         public static extern bool MakeDentalChartList(bool kind);
