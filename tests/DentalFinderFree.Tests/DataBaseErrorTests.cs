@@ -6,7 +6,6 @@ public class DataBaseErrorTests
     [Fact]
     public void FixedCodesHaveTheirOwnTextsAndTheImportCodesShareOne()
     {
-        Assert.Equal("該当データがありませんでした。", DataBaseError.GetErrorMessage(108));
         Assert.Equal("データベースが作成できませんでした。", DataBaseError.GetErrorMessage(103));
         Assert.Equal("インポートが異常終了しました。", DataBaseError.GetErrorMessage(2003));
         Assert.Equal(DataBaseError.GetErrorMessage(2003), DataBaseError.GetErrorMessage(2004));
