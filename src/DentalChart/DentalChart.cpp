@@ -204,6 +204,13 @@ namespace
         return list && j >= 0 && j < static_cast<int>(list->size()) ? &(*list)[j] : nullptr;
     }
 
+    template <class T>
+    T scoreValue(int i, int scoreType, int j, T Score::*field)
+    {
+        const Score* s = scoreAt(i, scoreType, j);
+        return s ? s->*field : T();
+    }
+
     template <class F>
     char* candidateText(int i, int scoreType, int j, F field)
     {
@@ -752,30 +759,25 @@ DC_EXPORT char* DentalScoreGetPresent(int i, int scoreType, int j)
 
 DC_EXPORT int DentalScoreGetSearchCount(int i, int scoreType, int j)
 {
-    const Score* s = scoreAt(i, scoreType, j);
-    return s ? s->search : 0;
+    return scoreValue(i, scoreType, j, &Score::search);
 }
 
 DC_EXPORT int DentalScoreGetExactCount(int i, int scoreType, int j)
 {
-    const Score* s = scoreAt(i, scoreType, j);
-    return s ? s->exact : 0;
+    return scoreValue(i, scoreType, j, &Score::exact);
 }
 
 DC_EXPORT int DentalScoreGetRepairCount(int i, int scoreType, int j)
 {
-    const Score* s = scoreAt(i, scoreType, j);
-    return s ? s->repair : 0;
+    return scoreValue(i, scoreType, j, &Score::repair);
 }
 
 DC_EXPORT int DentalScoreGetNoContradictionCount(int i, int scoreType, int j)
 {
-    const Score* s = scoreAt(i, scoreType, j);
-    return s ? s->consistent : 0;
+    return scoreValue(i, scoreType, j, &Score::consistent);
 }
 
 DC_EXPORT double DentalScoreGetScore(int i, int scoreType, int j)
 {
-    const Score* s = scoreAt(i, scoreType, j);
-    return s ? s->score : 0.0;
+    return scoreValue(i, scoreType, j, &Score::score);
 }
