@@ -75,10 +75,9 @@ namespace DentalFinderFree
         /// </summary>
         private void ModifyButton_Click(object sender, RoutedEventArgs e)
         {
-            ComboBoxItemSource record = RecordList.SelectedItem as ComboBoxItemSource;
+            ComboBoxItemSource record = selectedRecord();
             if (record == null)
             {
-                showMessage(ID_WAR_MODIFYNOSELECT);
                 return;
             }
             editRecord(record.Id);
@@ -118,10 +117,9 @@ namespace DentalFinderFree
         /// </summary>
         private void IndividualSearchButton_Click(object sender, RoutedEventArgs e)
         {
-            ComboBoxItemSource record = RecordList.SelectedItem as ComboBoxItemSource;
+            ComboBoxItemSource record = selectedRecord();
             if (record == null)
             {
-                showMessage(ID_WAR_MODIFYNOSELECT);
                 return;
             }
             SearchSettings.SearchDirection.Direction direction = isAlive ? SearchSettings.SearchDirection.Direction.AliveToDead : SearchSettings.SearchDirection.Direction.DeadToAlive;
@@ -150,6 +148,19 @@ namespace DentalFinderFree
             {
                 showDataBaseError();
             }
+        }
+
+        /// <summary>
+        /// 選択中の記録(未選択ならその旨を表示して null)
+        /// </summary>
+        private ComboBoxItemSource selectedRecord()
+        {
+            ComboBoxItemSource record = RecordList.SelectedItem as ComboBoxItemSource;
+            if (record == null)
+            {
+                showMessage(ID_WAR_MODIFYNOSELECT);
+            }
+            return record;
         }
 
         private void showDataBaseError()
