@@ -431,6 +431,10 @@ namespace DentalFinderFree
         /// </summary>
         private void FullSearch_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
+            //選択行がないときは何もしない
+            if (FullSearchDataGrid.SelectedItem == null)
+                return;
+
             // Only one individual window is kept open. Any previous one is closed before the new
             // one opens.
             if (isIndividualOpen)
