@@ -203,9 +203,9 @@ namespace DentalFinderFree
             var option = OptionCB.SelectedItem as SearchSettings.SearchOption;
             var viewCount = ViewCountCB.SelectedItem as SearchSettings.SearchViewCount;
 
-            // All three combo boxes must have a selection here. An unselected box gives null from
-            // the cast, and reading .id on it throws.
-            var setting = new SearchSettings(direction.id, option.id, viewCount.id);
+            // Direction and option always have a selection. The view count has none when there are
+            // no candidates; -1 (no rows) is passed then.
+            var setting = new SearchSettings(direction.id, option.id, viewCount == null ? -1 : viewCount.id);
 
             return setting;
         }

@@ -105,7 +105,7 @@ namespace DentalFinderFree
         {
             FullSearch fullSearch = new FullSearch(searchSettings);
             fullSearch.ShowDialog();
-            // 候補がないときは表示数が選ばれておらず、GetSetting は使えない
+            // 候補がないときは表示数が選ばれていないので、前の条件を残す
             if (fullSearch.ViewCountCB.SelectedItem != null)
             {
                 searchSettings = fullSearch.GetSetting();
