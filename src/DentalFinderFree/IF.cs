@@ -648,7 +648,7 @@ namespace DentalFinderFree
                     double[] a2d = new double[36];
                     for (int x = 0; x < 36; x++)
                     {
-                        a2d[x] = GetTempSetupDoubleDataPro(3 + x);
+                        a2d[x] = GetTempSetupDoubleDataPro((int)eSetup.eSetup_ScoreA_1 + x);
                     }
                     DentalMatchSetAnteDentalData(true);
                     // The length passed in must equal the array size, which is 36. The last
@@ -660,7 +660,7 @@ namespace DentalFinderFree
                     double[] d2a = new double[36];
                     for (int z = 0; z < 36; z++)
                     {
-                        d2a[z] = GetTempSetupDoubleDataPro(39 + z);
+                        d2a[z] = GetTempSetupDoubleDataPro((int)eSetup.eSetup_ScoreB_1 + z);
                     }
                     DentalMatchSetAnteDentalData(false);
                     // For dead to alive, the ante and post flags are swapped compared with the
@@ -669,10 +669,10 @@ namespace DentalFinderFree
                     break;
             }
             // The matching factor comes from int setup item 2.
-            int factor = GetTempSetupIntData(2);
+            int factor = GetTempSetupIntData((int)eSetup.eSetup_Factor);
             // The boolean result is not checked here. Callers must look up any failure through the
             // DLL's error ID.
-            bool result = DentalMatchExecuteMatching(factor);
+            DentalMatchExecuteMatching(factor);
             // Forces a garbage collection after matching, which releases managed arrays and any
             // strings marshalled from the native calls.
             System.GC.Collect();
