@@ -369,10 +369,7 @@ namespace DentalFinderFree
         {
             int DentalMatchCount			=IF.DentalMatchGetCount();				//ペア数取得取得
             // 選択中のコンボボックス備項目を取得
-            var searchOption =fullSearchOption[OptionCB.SelectedIndex].id;
-            // Despite its name, Direction holds the option id. The IF calls below take it as their
-            // second argument.
-            int Direction = (int)searchOption;
+            int searchOption = (int)fullSearchOption[OptionCB.SelectedIndex].id;
             //現在数値の取得
             int selectedIndex = FullSearchDataGrid.SelectedIndex;
             //検索結果をクリアして、再設定する
@@ -387,9 +384,9 @@ namespace DentalFinderFree
                 //検索元の検索IDを取得
                 string SearchID = IF.DentalMatchGetExtID(i);
                 //検索結果数を取得
-                int DentalScoreCnt = Math.Min(IF.DentalScoreGetCount(i, Direction), 50);
+                int DentalScoreCnt = Math.Min(IF.DentalScoreGetCount(i, searchOption), 50);
                 //照合優先度を文字列として取得
-                int Priority = IF.DentalScoreGetPriority(i, Direction, false);
+                int Priority = IF.DentalScoreGetPriority(i, searchOption, false);
 
                 // A new list is made for each row, so no two rows share candidate data.
                 List<SearchResult> searchResults = new List<SearchResult>();
@@ -398,19 +395,19 @@ namespace DentalFinderFree
                 for (int j = 0; j < DentalScoreCnt; j++)
                 {
                     //照合IDを取得
-                    string PairKind = IF.DentalScoreGetPairKind(i, Direction, j);
+                    string PairKind = IF.DentalScoreGetPairKind(i, searchOption, j);
                     //照合元の検索IDを取得
-                    string UserID = IF.DentalScoreGetExtID(i, Direction, j);
+                    string UserID = IF.DentalScoreGetExtID(i, searchOption, j);
                     //検索数を文字列として取得
-                    int _SearchCnt = IF.DentalScoreGetSearchCount(i, Direction, j);
+                    int _SearchCnt = IF.DentalScoreGetSearchCount(i, searchOption, j);
                     //完全一致数を文字列として取得
-                    int _ExactMatchCnt = IF.DentalScoreGetExactCount(i, Direction, j);
+                    int _ExactMatchCnt = IF.DentalScoreGetExactCount(i, searchOption, j);
                     //完全修復＋欠損一致数を文字列として取得
-                    int _RepairCnt = IF.DentalScoreGetRepairCount(i, Direction, j);
+                    int _RepairCnt = IF.DentalScoreGetRepairCount(i, searchOption, j);
                     //矛盾なし一致数を文字列として取得
-                    int _NoContradictionCnt = IF.DentalScoreGetNoContradictionCount(i, Direction, j);
+                    int _NoContradictionCnt = IF.DentalScoreGetNoContradictionCount(i, searchOption, j);
                     //スコアを文字列として丸めて取得
-                    double Score = IF.DentalScoreGetScore(i, Direction, j);
+                    double Score = IF.DentalScoreGetScore(i, searchOption, j);
 
                     //SearchCnt,ExactMatchCnt,AbsorptionCnt,NoContradictionCnt,Scoreをstringに置き換えて取得
                     SearchResult searchResult = new SearchResult(UserID, _SearchCnt.ToString(), _ExactMatchCnt.ToString(), _RepairCnt.ToString(), _NoContradictionCnt.ToString(), Score.ToString("0.0000"));
