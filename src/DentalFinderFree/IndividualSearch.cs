@@ -517,7 +517,7 @@ namespace DentalFinderFree
                 // An unknown sex on either side counts as agreeing.
                 var isSexMatching = patientSex == Gender.Unknown || matchingSex == Gender.Unknown || patientSex == matchingSex;
 
-                var noContradictionCount = IF.DentalScoreGetSearchCount(patientMatchID, optionId, i);
+                var searchCount = IF.DentalScoreGetSearchCount(patientMatchID, optionId, i);
                 var exactCount = IF.DentalScoreGetExactCount(patientMatchID, optionId, i);
                 var repairCount = IF.DentalScoreGetRepairCount(patientMatchID, optionId, i);
                 var consistentCount = IF.DentalScoreGetNoContradictionCount(patientMatchID, optionId, i);
@@ -531,7 +531,7 @@ namespace DentalFinderFree
                 // Each candidate is compared against the target chart before it is added. Its
                 // per-tooth match flags feed the cell highlighting and the diagram.
                 toothInfo.CompareWith(key);
-                compareResultList.Add(new CompareResult(toothInfo, noContradictionCount, exactCount, repairCount, consistentCount, score));
+                compareResultList.Add(new CompareResult(toothInfo, searchCount, exactCount, repairCount, consistentCount, score));
             }
         }
 
