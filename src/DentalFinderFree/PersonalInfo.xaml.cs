@@ -766,13 +766,13 @@ namespace DentalFinderFree
         private void setPersonalData()
         {
             string uid = this.IDHeader.Text;
-            IF.SetTempDentalData(0, -1, uid);
+            IF.SetTempDentalData((int)eTempDental.eTemp_AIDkey, -1, uid);
 
             string lid = this.IDSuffix.Text;
             // The suffix is re-formatted to five digits, so "42" is stored as "00042".
-            IF.SetTempDentalData(1, -1, int.Parse(lid).ToString("00000"));
+            IF.SetTempDentalData((int)eTempDental.eTemp_AIDcode, -1, int.Parse(lid).ToString("00000"));
 
-            IF.SetTempDentalData(135, this.id, string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_Number, this.id, string.Empty);
 
             Gender gender = Gender.Unknown;
             // IsChecked is a nullable bool, and the cast throws if it is null. Only two states are
@@ -785,125 +785,125 @@ namespace DentalFinderFree
             {
                 gender = Gender.Womon;
             }
-            IF.SetTempDentalData(134, (int)gender, string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_Sex, (int)gender, string.Empty);
 
             // The stored age code is the list position. See ageList.
             int age = this.Age.SelectedIndex;
-            IF.SetTempDentalData(139, age, string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_AgeGroup, age, string.Empty);
 
-            IF.SetTempDentalData(136, 1, string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_Valid, 1, string.Empty);
 
             string summary = this.Summary.Text;
-            IF.SetTempDentalData(132, -1, summary);
+            IF.SetTempDentalData((int)eTempDental.eTemp_Summary, -1, summary);
 
             string place = this.Place.Text;
-            IF.SetTempDentalData(131, -1, place);
+            IF.SetTempDentalData((int)eTempDental.eTemp_Place, -1, place);
 
             string victimName = this.name.Text;
-            IF.SetTempDentalData(137, -1, victimName);
+            IF.SetTempDentalData((int)eTempDental.eTemp_Name, -1, victimName);
 
-            IF.SetTempDentalData(130, -1, this.entryDate);
+            IF.SetTempDentalData((int)eTempDental.eTemp_Date, -1, this.entryDate);
 
             IF.SetTempDentalKind(this.isAlivePerson);
             IF.SetTempDentalProcess(!this.isNewPerson);
-            IF.SetTempDentalData(2, (int)this.toothStatus[0], string.Empty);
-            IF.SetTempDentalData(3, (int)this.toothStatus[1], string.Empty);
-            IF.SetTempDentalData(4, (int)this.toothStatus[2], string.Empty);
-            IF.SetTempDentalData(5, (int)this.toothStatus[3], string.Empty);
-            IF.SetTempDentalData(6, (int)this.toothStatus[4], string.Empty);
-            IF.SetTempDentalData(7, (int)this.toothStatus[5], string.Empty);
-            IF.SetTempDentalData(8, (int)this.toothStatus[6], string.Empty);
-            IF.SetTempDentalData(9, (int)this.toothStatus[7], string.Empty);
-            IF.SetTempDentalData(10, (int)this.toothStatus[8], string.Empty);
-            IF.SetTempDentalData(11, (int)this.toothStatus[9], string.Empty);
-            IF.SetTempDentalData(12, (int)this.toothStatus[10], string.Empty);
-            IF.SetTempDentalData(13, (int)this.toothStatus[11], string.Empty);
-            IF.SetTempDentalData(14, (int)this.toothStatus[12], string.Empty);
-            IF.SetTempDentalData(15, (int)this.toothStatus[13], string.Empty);
-            IF.SetTempDentalData(16, (int)this.toothStatus[14], string.Empty);
-            IF.SetTempDentalData(17, (int)this.toothStatus[15], string.Empty);
-            IF.SetTempDentalData(18, (int)this.toothStatus[16], string.Empty);
-            IF.SetTempDentalData(19, (int)this.toothStatus[17], string.Empty);
-            IF.SetTempDentalData(20, (int)this.toothStatus[18], string.Empty);
-            IF.SetTempDentalData(21, (int)this.toothStatus[19], string.Empty);
-            IF.SetTempDentalData(22, (int)this.toothStatus[20], string.Empty);
-            IF.SetTempDentalData(23, (int)this.toothStatus[21], string.Empty);
-            IF.SetTempDentalData(24, (int)this.toothStatus[22], string.Empty);
-            IF.SetTempDentalData(25, (int)this.toothStatus[23], string.Empty);
-            IF.SetTempDentalData(26, (int)this.toothStatus[24], string.Empty);
-            IF.SetTempDentalData(27, (int)this.toothStatus[25], string.Empty);
-            IF.SetTempDentalData(28, (int)this.toothStatus[26], string.Empty);
-            IF.SetTempDentalData(29, (int)this.toothStatus[27], string.Empty);
-            IF.SetTempDentalData(30, (int)this.toothStatus[28], string.Empty);
-            IF.SetTempDentalData(31, (int)this.toothStatus[29], string.Empty);
-            IF.SetTempDentalData(32, (int)this.toothStatus[30], string.Empty);
-            IF.SetTempDentalData(33, (int)this.toothStatus[31], string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_DRU8, (int)this.toothStatus[0], string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_DRU7, (int)this.toothStatus[1], string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_DRU6, (int)this.toothStatus[2], string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_DRU5, (int)this.toothStatus[3], string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_DRU4, (int)this.toothStatus[4], string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_DRU3, (int)this.toothStatus[5], string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_DRU2, (int)this.toothStatus[6], string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_DRU1, (int)this.toothStatus[7], string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_DLU1, (int)this.toothStatus[8], string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_DLU2, (int)this.toothStatus[9], string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_DLU3, (int)this.toothStatus[10], string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_DLU4, (int)this.toothStatus[11], string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_DLU5, (int)this.toothStatus[12], string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_DLU6, (int)this.toothStatus[13], string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_DLU7, (int)this.toothStatus[14], string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_DLU8, (int)this.toothStatus[15], string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_DLD8, (int)this.toothStatus[16], string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_DLD7, (int)this.toothStatus[17], string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_DLD6, (int)this.toothStatus[18], string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_DLD5, (int)this.toothStatus[19], string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_DLD4, (int)this.toothStatus[20], string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_DLD3, (int)this.toothStatus[21], string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_DLD2, (int)this.toothStatus[22], string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_DLD1, (int)this.toothStatus[23], string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_DRD1, (int)this.toothStatus[24], string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_DRD2, (int)this.toothStatus[25], string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_DRD3, (int)this.toothStatus[26], string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_DRD4, (int)this.toothStatus[27], string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_DRD5, (int)this.toothStatus[28], string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_DRD6, (int)this.toothStatus[29], string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_DRD7, (int)this.toothStatus[30], string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_DRD8, (int)this.toothStatus[31], string.Empty);
 
-            IF.SetTempDentalData(34, Convert.ToInt32(this.isBridge[0]), string.Empty);  //上
-            IF.SetTempDentalData(35, Convert.ToInt32(this.isBridge[1]), string.Empty);
-            IF.SetTempDentalData(36, Convert.ToInt32(this.isBridge[2]), string.Empty);
-            IF.SetTempDentalData(37, Convert.ToInt32(this.isBridge[3]), string.Empty);
-            IF.SetTempDentalData(38, Convert.ToInt32(this.isBridge[4]), string.Empty);
-            IF.SetTempDentalData(39, Convert.ToInt32(this.isBridge[5]), string.Empty);
-            IF.SetTempDentalData(40, Convert.ToInt32(this.isBridge[6]), string.Empty);
-            IF.SetTempDentalData(41, Convert.ToInt32(this.isBridge[7]), string.Empty);
-            IF.SetTempDentalData(42, Convert.ToInt32(this.isBridge[8]), string.Empty);
-            IF.SetTempDentalData(43, Convert.ToInt32(this.isBridge[9]), string.Empty);
-            IF.SetTempDentalData(44, Convert.ToInt32(this.isBridge[10]), string.Empty);
-            IF.SetTempDentalData(45, Convert.ToInt32(this.isBridge[11]), string.Empty);
-            IF.SetTempDentalData(46, Convert.ToInt32(this.isBridge[12]), string.Empty);
-            IF.SetTempDentalData(47, Convert.ToInt32(this.isBridge[13]), string.Empty);
-            IF.SetTempDentalData(48, Convert.ToInt32(this.isBridge[14]), string.Empty);
-            IF.SetTempDentalData(49, Convert.ToInt32(this.isBridge[15]), string.Empty);
-            IF.SetTempDentalData(50, Convert.ToInt32(this.isBridge[16]), string.Empty);  //下
-            IF.SetTempDentalData(51, Convert.ToInt32(this.isBridge[17]), string.Empty);
-            IF.SetTempDentalData(52, Convert.ToInt32(this.isBridge[18]), string.Empty);
-            IF.SetTempDentalData(53, Convert.ToInt32(this.isBridge[19]), string.Empty);
-            IF.SetTempDentalData(54, Convert.ToInt32(this.isBridge[20]), string.Empty);
-            IF.SetTempDentalData(55, Convert.ToInt32(this.isBridge[21]), string.Empty);
-            IF.SetTempDentalData(56, Convert.ToInt32(this.isBridge[22]), string.Empty);
-            IF.SetTempDentalData(57, Convert.ToInt32(this.isBridge[23]), string.Empty);
-            IF.SetTempDentalData(58, Convert.ToInt32(this.isBridge[24]), string.Empty);
-            IF.SetTempDentalData(59, Convert.ToInt32(this.isBridge[25]), string.Empty);
-            IF.SetTempDentalData(60, Convert.ToInt32(this.isBridge[26]), string.Empty);
-            IF.SetTempDentalData(61, Convert.ToInt32(this.isBridge[27]), string.Empty);
-            IF.SetTempDentalData(62, Convert.ToInt32(this.isBridge[28]), string.Empty);
-            IF.SetTempDentalData(63, Convert.ToInt32(this.isBridge[29]), string.Empty);
-            IF.SetTempDentalData(64, Convert.ToInt32(this.isBridge[30]), string.Empty);
-            IF.SetTempDentalData(65, Convert.ToInt32(this.isBridge[31]), string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_BRU8, Convert.ToInt32(this.isBridge[0]), string.Empty);  //上
+            IF.SetTempDentalData((int)eTempDental.eTemp_BRU7, Convert.ToInt32(this.isBridge[1]), string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_BRU6, Convert.ToInt32(this.isBridge[2]), string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_BRU5, Convert.ToInt32(this.isBridge[3]), string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_BRU4, Convert.ToInt32(this.isBridge[4]), string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_BRU3, Convert.ToInt32(this.isBridge[5]), string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_BRU2, Convert.ToInt32(this.isBridge[6]), string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_BRU1, Convert.ToInt32(this.isBridge[7]), string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_BLU1, Convert.ToInt32(this.isBridge[8]), string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_BLU2, Convert.ToInt32(this.isBridge[9]), string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_BLU3, Convert.ToInt32(this.isBridge[10]), string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_BLU4, Convert.ToInt32(this.isBridge[11]), string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_BLU5, Convert.ToInt32(this.isBridge[12]), string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_BLU6, Convert.ToInt32(this.isBridge[13]), string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_BLU7, Convert.ToInt32(this.isBridge[14]), string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_BLU8, Convert.ToInt32(this.isBridge[15]), string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_BLD8, Convert.ToInt32(this.isBridge[16]), string.Empty);  //下
+            IF.SetTempDentalData((int)eTempDental.eTemp_BLD7, Convert.ToInt32(this.isBridge[17]), string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_BLD6, Convert.ToInt32(this.isBridge[18]), string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_BLD5, Convert.ToInt32(this.isBridge[19]), string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_BLD4, Convert.ToInt32(this.isBridge[20]), string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_BLD3, Convert.ToInt32(this.isBridge[21]), string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_BLD2, Convert.ToInt32(this.isBridge[22]), string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_BLD1, Convert.ToInt32(this.isBridge[23]), string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_BRD1, Convert.ToInt32(this.isBridge[24]), string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_BRD2, Convert.ToInt32(this.isBridge[25]), string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_BRD3, Convert.ToInt32(this.isBridge[26]), string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_BRD4, Convert.ToInt32(this.isBridge[27]), string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_BRD5, Convert.ToInt32(this.isBridge[28]), string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_BRD6, Convert.ToInt32(this.isBridge[29]), string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_BRD7, Convert.ToInt32(this.isBridge[30]), string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_BRD8, Convert.ToInt32(this.isBridge[31]), string.Empty);
 
-            IF.SetTempDentalData(98, Convert.ToInt32(this.isChild[0]), string.Empty);   // 小児歯になっているか
-            IF.SetTempDentalData(99, Convert.ToInt32(this.isChild[1]), string.Empty);
-            IF.SetTempDentalData(100, Convert.ToInt32(this.isChild[2]), string.Empty);
-            IF.SetTempDentalData(101, Convert.ToInt32(this.isChild[3]), string.Empty);
-            IF.SetTempDentalData(102, Convert.ToInt32(this.isChild[4]), string.Empty);
-            IF.SetTempDentalData(103, Convert.ToInt32(this.isChild[5]), string.Empty);
-            IF.SetTempDentalData(104, Convert.ToInt32(this.isChild[6]), string.Empty);
-            IF.SetTempDentalData(105, Convert.ToInt32(this.isChild[7]), string.Empty);
-            IF.SetTempDentalData(106, Convert.ToInt32(this.isChild[8]), string.Empty);
-            IF.SetTempDentalData(107, Convert.ToInt32(this.isChild[9]), string.Empty);
-            IF.SetTempDentalData(108, Convert.ToInt32(this.isChild[10]), string.Empty);
-            IF.SetTempDentalData(109, Convert.ToInt32(this.isChild[11]), string.Empty);
-            IF.SetTempDentalData(110, Convert.ToInt32(this.isChild[12]), string.Empty);
-            IF.SetTempDentalData(111, Convert.ToInt32(this.isChild[13]), string.Empty);
-            IF.SetTempDentalData(112, Convert.ToInt32(this.isChild[14]), string.Empty);
-            IF.SetTempDentalData(113, Convert.ToInt32(this.isChild[15]), string.Empty);
-            IF.SetTempDentalData(114, Convert.ToInt32(this.isChild[16]), string.Empty);
-            IF.SetTempDentalData(115, Convert.ToInt32(this.isChild[17]), string.Empty);
-            IF.SetTempDentalData(116, Convert.ToInt32(this.isChild[18]), string.Empty);
-            IF.SetTempDentalData(117, Convert.ToInt32(this.isChild[19]), string.Empty);
-            IF.SetTempDentalData(118, Convert.ToInt32(this.isChild[20]), string.Empty);
-            IF.SetTempDentalData(119, Convert.ToInt32(this.isChild[21]), string.Empty);
-            IF.SetTempDentalData(120, Convert.ToInt32(this.isChild[22]), string.Empty);
-            IF.SetTempDentalData(121, Convert.ToInt32(this.isChild[23]), string.Empty);
-            IF.SetTempDentalData(122, Convert.ToInt32(this.isChild[24]), string.Empty);
-            IF.SetTempDentalData(123, Convert.ToInt32(this.isChild[25]), string.Empty);
-            IF.SetTempDentalData(124, Convert.ToInt32(this.isChild[26]), string.Empty);
-            IF.SetTempDentalData(125, Convert.ToInt32(this.isChild[27]), string.Empty);
-            IF.SetTempDentalData(126, Convert.ToInt32(this.isChild[28]), string.Empty);
-            IF.SetTempDentalData(127, Convert.ToInt32(this.isChild[29]), string.Empty);
-            IF.SetTempDentalData(128, Convert.ToInt32(this.isChild[30]), string.Empty);
-            IF.SetTempDentalData(129, Convert.ToInt32(this.isChild[31]), string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_CRU8, Convert.ToInt32(this.isChild[0]), string.Empty);   // 小児歯になっているか
+            IF.SetTempDentalData((int)eTempDental.eTemp_CRU7, Convert.ToInt32(this.isChild[1]), string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_CRU6, Convert.ToInt32(this.isChild[2]), string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_CRU5, Convert.ToInt32(this.isChild[3]), string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_CRU4, Convert.ToInt32(this.isChild[4]), string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_CRU3, Convert.ToInt32(this.isChild[5]), string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_CRU2, Convert.ToInt32(this.isChild[6]), string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_CRU1, Convert.ToInt32(this.isChild[7]), string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_CLU1, Convert.ToInt32(this.isChild[8]), string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_CLU2, Convert.ToInt32(this.isChild[9]), string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_CLU3, Convert.ToInt32(this.isChild[10]), string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_CLU4, Convert.ToInt32(this.isChild[11]), string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_CLU5, Convert.ToInt32(this.isChild[12]), string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_CLU6, Convert.ToInt32(this.isChild[13]), string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_CLU7, Convert.ToInt32(this.isChild[14]), string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_CLU8, Convert.ToInt32(this.isChild[15]), string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_CLD8, Convert.ToInt32(this.isChild[16]), string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_CLD7, Convert.ToInt32(this.isChild[17]), string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_CLD6, Convert.ToInt32(this.isChild[18]), string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_CLD5, Convert.ToInt32(this.isChild[19]), string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_CLD4, Convert.ToInt32(this.isChild[20]), string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_CLD3, Convert.ToInt32(this.isChild[21]), string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_CLD2, Convert.ToInt32(this.isChild[22]), string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_CLD1, Convert.ToInt32(this.isChild[23]), string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_CRD1, Convert.ToInt32(this.isChild[24]), string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_CRD2, Convert.ToInt32(this.isChild[25]), string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_CRD3, Convert.ToInt32(this.isChild[26]), string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_CRD4, Convert.ToInt32(this.isChild[27]), string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_CRD5, Convert.ToInt32(this.isChild[28]), string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_CRD6, Convert.ToInt32(this.isChild[29]), string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_CRD7, Convert.ToInt32(this.isChild[30]), string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_CRD8, Convert.ToInt32(this.isChild[31]), string.Empty);
         }
 
         public void AllSetToExist(object sender, RoutedEventArgs e)

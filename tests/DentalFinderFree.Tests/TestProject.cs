@@ -26,23 +26,23 @@ static class TestProject
     public static bool Enter(bool isAlive, int number, string key, string code, string chart,
         string bridge = Zeros, string child = Zeros, string name = "", string place = "", string summary = "", Gender sex = Gender.Unknown, int age = 0)
     {
-        IF.SetTempDentalData(0, -1, key);
-        IF.SetTempDentalData(1, -1, int.Parse(code).ToString("00000"));
-        IF.SetTempDentalData(135, number, string.Empty);
-        IF.SetTempDentalData(134, (int)sex, string.Empty);
-        IF.SetTempDentalData(139, age, string.Empty);
-        IF.SetTempDentalData(136, 1, string.Empty);
-        IF.SetTempDentalData(132, -1, summary);
-        IF.SetTempDentalData(131, -1, place);
-        IF.SetTempDentalData(137, -1, name);
-        IF.SetTempDentalData(130, -1, "2026-12-14");
+        IF.SetTempDentalData((int)eTempDental.eTemp_AIDkey, -1, key);
+        IF.SetTempDentalData((int)eTempDental.eTemp_AIDcode, -1, int.Parse(code).ToString("00000"));
+        IF.SetTempDentalData((int)eTempDental.eTemp_Number, number, string.Empty);
+        IF.SetTempDentalData((int)eTempDental.eTemp_Sex, (int)sex, string.Empty);
+        IF.SetTempDentalData((int)eTempDental.eTemp_AgeGroup, age, string.Empty);
+        IF.SetTempDentalData((int)eTempDental.eTemp_Valid, 1, string.Empty);
+        IF.SetTempDentalData((int)eTempDental.eTemp_Summary, -1, summary);
+        IF.SetTempDentalData((int)eTempDental.eTemp_Place, -1, place);
+        IF.SetTempDentalData((int)eTempDental.eTemp_Name, -1, name);
+        IF.SetTempDentalData((int)eTempDental.eTemp_Date, -1, "2026-12-14");
         IF.SetTempDentalKind(isAlive);
         IF.SetTempDentalProcess(number > 0);
         for (int i = 0; i < 32; i++)
         {
-            IF.SetTempDentalData(2 + i, chart[i] - '1', string.Empty);
-            IF.SetTempDentalData(34 + i, bridge[i] - '0', string.Empty);
-            IF.SetTempDentalData(98 + i, child[i] - '0', string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_DRU8 + i, chart[i] - '1', string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_BRU8 + i, bridge[i] - '0', string.Empty);
+            IF.SetTempDentalData((int)eTempDental.eTemp_CRU8 + i, child[i] - '0', string.Empty);
         }
         return IF.DoModifyDentalData();
     }
